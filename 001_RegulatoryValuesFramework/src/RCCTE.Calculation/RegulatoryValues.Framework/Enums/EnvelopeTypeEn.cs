@@ -1,0 +1,14 @@
+namespace ProcessObjects.Domain.Enums;
+
+public static class EnvelopeTypeEn
+{
+    public enum En
+    {
+        OpaqueEnvelope,
+        Window,
+        PtpWallLowPermanence,
+        PtpWallHighPermanence,
+        ZoneSeparationWall,
+        InEnvelopeWall,
+    }
+}

@@ -1,0 +1,11 @@
+namespace ProcessObjects.Domain.Enums;
+
+public static class OperationTypeEn
+{
+    public enum En
+    {
+        OtherOperation,
+        ReplaceXOperation,
+        WindowReplaceWithHighbeadedX,
+    }
+}

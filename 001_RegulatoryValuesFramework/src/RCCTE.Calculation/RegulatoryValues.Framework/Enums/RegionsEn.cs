@@ -1,0 +1,11 @@
+namespace ProcessObjects.Domain.Enums;
+
+public static class RegionsEn
+{
+    public enum En
+    {
+        Mainland,
+        Madeira,
+        Acores,
+    }
+}

@@ -1,0 +1,11 @@
+namespace ProcessObjects.Domain.Enums;
+
+public static class SurroundingPlaceEn
+{
+    public enum En
+    {
+        Exterior,
+        Interior,
+        Other,
+    }
+}

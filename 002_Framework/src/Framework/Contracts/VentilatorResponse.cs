@@ -1,0 +1,7 @@
+namespace Ventilation.Framework.Contracts
+{
+	public class VentilatorResponse
+	{
+		public int Id { get; set; }
+	}
+}

@@ -1,0 +1,13 @@
+namespace Ventilation.Domain.Enums
+{
+	public static class TerrainRegionEn
+	{
+		public const En Madeira = En.Madeira;
+
+		public enum En
+		{
+			Other,
+			Madeira,
+		}
+	}
+}
