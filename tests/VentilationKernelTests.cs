@@ -51,6 +51,21 @@ namespace Ventilation.Framework.Tests
 		}
 
 		[Fact]
+		public void EachDuctGetsItsOwnResult_WhenTheCallerNumberedOnlySome()
+		{
+			var request = Dwelling();
+			request.Ducts[0].Id = 1;
+			request.Ducts.Add(new DuctRequest { IsExtraction = true, DuctHeight = 1 });
+
+			var results = new VentilationKernel().Resolve(request).DuctsResults;
+
+			Assert.NotEqual(results[0].Id, results[1].Id);
+			// two alike ducts carry the same flow out of the dwelling
+			Assert.True(results[1].DuctsFlow < 0);
+			Assert.Equal(results[0].DuctsFlow, results[1].DuctsFlow);
+		}
+
+		[Fact]
 		public void VentilatorsWorkingPartOfTheDay_WeighTheFlowsByTheirHours()
 		{
 			var natural = new VentilationKernel().Resolve(Dwelling());

@@ -997,9 +997,9 @@ namespace Ventilation.Framework
 			{
 				if (request.Id > 0)
 				{
-					if (localIndex < request.Id)
+					if (localIndex <= request.Id)
 					{
-						localIndex = request.Id;
+						localIndex = request.Id + 1;
 					}
 				}
 				else
@@ -1013,9 +1013,9 @@ namespace Ventilation.Framework
 			{
 				if (request.Id > 0)
 				{
-					if (localIndex < request.Id)
+					if (localIndex <= request.Id)
 					{
-						localIndex = request.Id;
+						localIndex = request.Id + 1;
 					}
 				}
 				else
