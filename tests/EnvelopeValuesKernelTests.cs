@@ -32,6 +32,19 @@ public class EnvelopeValuesKernelTests
         Assert.Equal(0.6, response.ThermalTransmittanceReference);
     }
 
+    [Fact]
+    public void AKernelServesEachRequestOnItsOwn()
+    {
+        var kernel = new EnvelopeValuesKernel();
+        var external = kernel.GetRegulatoryValues(Refurbished(EnvelopeTypeEn.En.OpaqueEnvelope, CalculationModelEn.En.Jan2016, 1.0));
+        var limit = external.ThermalTransmittanceLimit;
+
+        // a 2007 window sets no limit
+        Assert.Equal(-1, kernel.GetRegulatoryValues(Refurbished(EnvelopeTypeEn.En.Window, CalculationModelEn.En.Rccte2007, 0.5)).ThermalTransmittanceLimit);
+        Assert.Equal(limit, external.ThermalTransmittanceLimit);
+        Assert.Equal(2.0, kernel.GetRegulatoryValues(Refurbished(EnvelopeTypeEn.En.OpaqueEnvelope, CalculationModelEn.En.Jan2016, 0.5)).ThermalTransmittanceLimit);
+    }
+
     [Theory]
     [InlineData(true, ProcessTypeEn.En.Refurbishment, 0.5)]
     [InlineData(false, ProcessTypeEn.En.NewBuildingOrSpace, 0.8)]

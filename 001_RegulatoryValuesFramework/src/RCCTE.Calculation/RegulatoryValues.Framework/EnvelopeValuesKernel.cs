@@ -10,12 +10,14 @@ public class EnvelopeValuesKernel
     private bool _externalValues;
     private EnvelopeValuesRequest? _request;
     private double[] _values = new double[3] { -1, -1, -1 };
-    private readonly EnvelopeValuesResponse _response = new();
+    private EnvelopeValuesResponse _response = new();
     public EnvelopeValuesResponse GetRegulatoryValues(EnvelopeValuesRequest? request)
     {
         _request = request;
+        _response = new();
         if (_request != null)
         {
+            _values = new double[3] { -1, -1, -1 };
             CheckExternalValues();
 
             // get regulatory limits
@@ -859,7 +861,6 @@ public class EnvelopeValuesKernel
     /// </summary>
     private void CheckExternalValues()
     {
-        if (_request.Btr > 0.7 || _request.Btr < 0)
-            _externalValues = true;
+        _externalValues = _request.Btr > 0.7 || _request.Btr < 0;
     }
 }
