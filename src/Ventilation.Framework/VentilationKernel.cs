@@ -58,7 +58,6 @@ namespace Ventilation.Framework
 			double flowForLogVentilatorsNoInfiltration = _response.CalculationFlow;
 			if (needToCalculateInfiltration == false)
 			{
-				double flowForLogVentilatorsNoInfiltration2 = _response.CalculationFlow;
 				double heatRecoveryCalc = _response.HeatRecovery;
 				double ventilatorsEnergyUseCalc = _response.VentilatorsEnergyUse;
 				double mechanicalInfiltrationFlowCalc = _response.MechanicalInfiltrationFlow;
@@ -76,7 +75,7 @@ namespace Ventilation.Framework
 				ResolvePartialSolution();
 				flowForLogVentilatorsNoInfiltration = _response.CalculationFlow;
 				_response.MechanicalInfiltrationFlow = mechanicalInfiltrationFlowCalc * k + GetMechanicalInfiltrationFlow() * (1 - k);
-				_response.CalculationFlow = flowForLogVentilatorsNoInfiltration2 * k + _response.CalculationFlow * (1 - k);
+				_response.CalculationFlow = flowForLogVentilatorsWithInfiltration * k + _response.CalculationFlow * (1 - k);
 				_response.CalculationRph = _response.CalculationFlow / _request.UnitVolume;
 				_response.HeatRecovery = heatRecoveryCalc * k;
 				_response.VentilatorsEnergyUse = ventilatorsEnergyUseCalc * k;
@@ -275,7 +274,7 @@ namespace Ventilation.Framework
 				GetDuctResponse(duct).DuctsFlow = calculatedFlow;
 				if (calculatedFlow > 0)
 				{
-					ductsFlow += GetDuctFlow(duct);
+					ductsFlow += calculatedFlow;
 				}
 			}
 
@@ -299,21 +298,19 @@ namespace Ventilation.Framework
 				ductsFlow += openingsFlow4;
 			}
 
-			double extractionFlow = _extractionFlow;
-			if (extractionFlow > 0)
+			if (_extractionFlow > 0)
 			{
-				ductsFlow += extractionFlow;
+				ductsFlow += _extractionFlow;
 			}
 
-			double insufflationFlow = _insufflationFlow;
-			if (insufflationFlow > 0)
+			if (_insufflationFlow > 0)
 			{
-				ductsFlow += insufflationFlow;
+				ductsFlow += _insufflationFlow;
 			}
 			if (!_recsCalculationTable61)
 			{
-				_response.ExtractionFlow = extractionFlow;
-				_response.InsufflationFlow = insufflationFlow;
+				_response.ExtractionFlow = _extractionFlow;
+				_response.InsufflationFlow = _insufflationFlow;
 				_response.CalculationFlow = ductsFlow;
 				_response.CalculationRph = ductsFlow / _request.UnitVolume;
 			}
@@ -478,12 +475,9 @@ namespace Ventilation.Framework
 			double ductsFlow = 0;
 			foreach (var duct in _request.Ducts)
 			{
-				double calculatedFlow = GetDuctFlow(duct);
-				ductsFlow += calculatedFlow;
+				ductsFlow += GetDuctFlow(duct);
 			}
-			double extractionFlow = _extractionFlow;
-			double insufflationFlow = _insufflationFlow;
-			return openingsFlow1 + openingsFlow2 + openingsFlow3 + openingsFlow4 + ductsFlow + extractionFlow + insufflationFlow;
+			return openingsFlow1 + openingsFlow2 + openingsFlow3 + openingsFlow4 + ductsFlow + _extractionFlow + _insufflationFlow;
 		}
 
 		private double GetOpeningsFlow(double z, OrientationEn.En orientation)
@@ -605,8 +599,7 @@ namespace Ventilation.Framework
 
 		private double GetRarExt()
 		{
-			double e = _request.ExternalTemperature;
-			return 345.443 / (273.15 + e);
+			return 345.443 / (273.15 + _request.ExternalTemperature);
 		}
 
 		private double GetRarInt()
