@@ -190,24 +190,24 @@ namespace Ventilation.Framework
 			bool verifyShieldingValues = false;
 			if (_response.FacadePart == FacadePartEn.Low)
 			{
-				double auxBuildingHeight1 = buildingHeight;
-				if (auxBuildingHeight1 > 15)
+				double auxBuildingHeight = buildingHeight;
+				if (auxBuildingHeight > 15)
 				{
-					auxBuildingHeight1 = 15;
+					auxBuildingHeight = 15;
 				}
-				if (_request.ObstaclesHeight >= 0.5 * auxBuildingHeight1)
+				if (_request.ObstaclesHeight >= 0.5 * auxBuildingHeight)
 				{
 					verifyShieldingValues = true;
 				}
 			}
 			else if (_response.FacadePart == FacadePartEn.Medium)
 			{
-				double auxBuildingHeight2 = buildingHeight - 15;
-				if (auxBuildingHeight2 > 35)
+				double auxBuildingHeight = buildingHeight - 15;
+				if (auxBuildingHeight > 35)
 				{
-					auxBuildingHeight2 = 35;
+					auxBuildingHeight = 35;
 				}
-				if (_request.ObstaclesHeight >= 15 + 0.5 * auxBuildingHeight2)
+				if (_request.ObstaclesHeight >= 15 + 0.5 * auxBuildingHeight)
 				{
 					verifyShieldingValues = true;
 				}
@@ -357,33 +357,33 @@ namespace Ventilation.Framework
 			double limitI = 0.01;
 			double incDeltaP = 2;
 			_internalPressure = Pmin;
-			double calc1 = GetFlowResultForCurrentPressure();
+			double flowAtPmin = GetFlowResultForCurrentPressure();
 			_internalPressure = Pmax;
-			double calc2 = GetFlowResultForCurrentPressure();
+			double flowAtPmax = GetFlowResultForCurrentPressure();
 
 			#region Pesquisa iterativa
 			bool solved = false;
-			if (calc1.AreEqual(calc2))
+			if (flowAtPmin.AreEqual(flowAtPmax))
 			{
 				return;
 			}
 			bool invSignal = true;
-			if (calc1 >= 0 && calc2 <= 0)
+			if (flowAtPmin >= 0 && flowAtPmax <= 0)
 			{
 				solved = true;
 			}
 			if (!solved)
 			{
-				if (calc1 < 0)
+				if (flowAtPmin < 0)
 				{
 					invSignal = false;
 				}
-				else if (calc2 > 0)
+				else if (flowAtPmax > 0)
 				{
 					invSignal = true;
 				}
 			}
-			if (Math.Abs(calc2) <= limitI)
+			if (Math.Abs(flowAtPmax) <= limitI)
 			{
 				_internalPressure = Pmax;
 				return;
@@ -393,30 +393,30 @@ namespace Ventilation.Framework
 			{
 				if (invSignal)
 				{
-					if (calc2 > 0)
+					if (flowAtPmax > 0)
 					{
 						Pmin = Pmax;
-						calc1 = calc2;
+						flowAtPmin = flowAtPmax;
 					}
 					Pmax = Pmax + incDeltaP;
 					_internalPressure = Pmax;
-					calc2 = GetFlowResultForCurrentPressure();
-					if (calc1 >= 0 && calc2 <= 0)
+					flowAtPmax = GetFlowResultForCurrentPressure();
+					if (flowAtPmin >= 0 && flowAtPmax <= 0)
 					{
 						solved = true;
 					}
 				}
 				else
 				{
-					if (calc1 < 0)
+					if (flowAtPmin < 0)
 					{
 						Pmax = Pmin;
-						calc2 = calc1;
+						flowAtPmax = flowAtPmin;
 					}
 					Pmin = Pmin - incDeltaP;
 					_internalPressure = Pmin;
-					calc1 = GetFlowResultForCurrentPressure();
-					if (calc1 >= 0 && calc2 <= 0)
+					flowAtPmin = GetFlowResultForCurrentPressure();
+					if (flowAtPmin >= 0 && flowAtPmax <= 0)
 					{
 						solved = true;
 					}
@@ -430,36 +430,36 @@ namespace Ventilation.Framework
 			}
 			double middleP = (Pmin + Pmax) / 2;
 			_internalPressure = middleP;
-			double middleC = GetFlowResultForCurrentPressure();
-			if (middleC > 0 && calc1 > 0 && calc2 > 0 || middleC < 0 && calc1 < 0 && calc2 < 0)
+			double flowAtMiddleP = GetFlowResultForCurrentPressure();
+			if (flowAtMiddleP > 0 && flowAtPmin > 0 && flowAtPmax > 0 || flowAtMiddleP < 0 && flowAtPmin < 0 && flowAtPmax < 0)
 			{
 				return;
 			}
-			while (Math.Abs(middleC) > limitI)
+			while (Math.Abs(flowAtMiddleP) > limitI)
 			{
-				if (middleC > 0 && calc1 > 0)
+				if (flowAtMiddleP > 0 && flowAtPmin > 0)
 				{
 					Pmin = middleP;
-					calc1 = middleC;
+					flowAtPmin = flowAtMiddleP;
 				}
-				if (middleC > 0 && calc2 > 0)
+				if (flowAtMiddleP > 0 && flowAtPmax > 0)
 				{
 					Pmax = middleP;
-					calc2 = middleC;
+					flowAtPmax = flowAtMiddleP;
 				}
-				if (middleC < 0 && calc2 < 0)
+				if (flowAtMiddleP < 0 && flowAtPmax < 0)
 				{
 					Pmax = middleP;
-					calc2 = middleC;
+					flowAtPmax = flowAtMiddleP;
 				}
-				if (middleC < 0 && calc1 < 0)
+				if (flowAtMiddleP < 0 && flowAtPmin < 0)
 				{
 					Pmin = middleP;
-					calc1 = middleC;
+					flowAtPmin = flowAtMiddleP;
 				}
 				middleP = (Pmin + Pmax) / 2;
 				_internalPressure = middleP;
-				middleC = GetFlowResultForCurrentPressure();
+				flowAtMiddleP = GetFlowResultForCurrentPressure();
 			}
 			#endregion
 		}
